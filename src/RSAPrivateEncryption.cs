@@ -24,7 +24,7 @@ namespace RSAExtensions
 
             if (data.Length > maxDataLength)
                 throw new ArgumentOutOfRangeException("data", string.Format("Key is {0} bits (modulus is {1} bits).  Data cannot exceed {2} bytes.",
-                rsa.KeySize, maxDataLength, data.Length));
+                rsa.KeySize, rsa.KeySize, maxDataLength));
 
             BigInteger m = ToBigEndianBigInteger(PadBytes(data));
 
