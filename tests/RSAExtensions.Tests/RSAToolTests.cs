@@ -7,13 +7,20 @@ namespace RSAExtensions.Tests
     // MakeKeyFile writes into the current folder, so every test that reads its files stays in this one class.
     public class RSAToolTests
     {
+        private readonly string privateKeyString;
+        private readonly string publicKeyString;
+
+        // xunit makes a new instance for each test, so each test has a new key pair
+        public RSAToolTests()
+        {
+            RSATool.MakeKeyFile();
+            privateKeyString = File.ReadAllText("CSharp.xml");
+            publicKeyString = File.ReadAllText("CSharp_public.xml");
+        }
+
         [Fact]
         public void MakeKeyFileWritesAPrivateKeyAndItsPublicKey()
         {
-            RSATool.MakeKeyFile();
-            string privateKeyString = File.ReadAllText("CSharp.xml");
-            string publicKeyString = File.ReadAllText("CSharp_public.xml");
-
             Assert.Contains("<D>", privateKeyString);
             Assert.DoesNotContain("<D>", publicKeyString);
             string modulus = publicKeyString.Substring(0, publicKeyString.IndexOf("</Modulus>"));
@@ -23,10 +30,6 @@ namespace RSAExtensions.Tests
         [Fact]
         public void PublicKeyEncryptsAndPrivateKeyDecrypts()
         {
-            RSATool.MakeKeyFile();
-            string privateKeyString = File.ReadAllText("CSharp.xml");
-            string publicKeyString = File.ReadAllText("CSharp_public.xml");
-
             string cipher = RSATool.RSAPublicKeyEncrypt("CSharp_public.xml", "hello 你好");
             Assert.Equal("hello 你好", RSATool.RSAPrivateKeyStringDecrypt(privateKeyString, cipher));
 
@@ -37,10 +40,6 @@ namespace RSAExtensions.Tests
         [Fact]
         public void PrivateKeyEncryptsAndPublicKeyDecrypts()
         {
-            RSATool.MakeKeyFile();
-            string privateKeyString = File.ReadAllText("CSharp.xml");
-            string publicKeyString = File.ReadAllText("CSharp_public.xml");
-
             string cipher = RSATool.RSAPrivateKeyEncrypt("CSharp.xml", "hello 你好");
             Assert.Equal("hello 你好", RSATool.RSAPublicKeyStringDecrypt(publicKeyString, cipher));
 
