@@ -15,7 +15,7 @@ namespace RSAExtensions
 
         public static void MakeKeyFile()
         {
-            RSACryptoServiceProvider rSa = new RSACryptoServiceProvider();
+            using RSACryptoServiceProvider rSa = new RSACryptoServiceProvider();
             //区分公钥和私钥
             using (StreamWriter sw = new StreamWriter("CSharp.xml"))
             {
@@ -33,7 +33,7 @@ namespace RSAExtensions
             //publicKeyString sample:  <RSAKeyValue><Modulus>...</Modulus><Exponent>AQAB</Exponent><P/><Q/><DP/><DQ/><InverseQ/><D/></RSAKeyValue>
 
             publicKeyFile = File.ReadAllText(publicKeyFile);
-            RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
+            using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(publicKeyFile);
 
             byte[] cipherbytes = rsaCryptoServiceProvider.Encrypt(Encoding.UTF8.GetBytes(content), false);
@@ -47,7 +47,7 @@ namespace RSAExtensions
             //publicKeyString sample:  <RSAKeyValue><Modulus>...</Modulus><Exponent>AQAB</Exponent><P/><Q/><DP/><DQ/><InverseQ/><D/></RSAKeyValue>
 
 
-            RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
+            using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(publicKeyString);
 
             byte[] cipherbytes = rsaCryptoServiceProvider.Encrypt(Encoding.UTF8.GetBytes(content), false);
@@ -60,7 +60,7 @@ namespace RSAExtensions
         {
             privateKeyFile = File.ReadAllText(privateKeyFile);
 
-            RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
+            using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(privateKeyFile);
 
             byte[] cipherbytes = RSAPrivateEncryption.PrivareEncryption(rsaCryptoServiceProvider,Encoding.UTF8.GetBytes(content));
@@ -71,7 +71,7 @@ namespace RSAExtensions
 
         public static string RSAPrivateKeyStringEncrypt(string privateKeyString, string content)
         {
-            RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
+            using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(privateKeyString);
 
             byte[] cipherbytes = RSAPrivateEncryption.PrivareEncryption(rsaCryptoServiceProvider,Encoding.UTF8.GetBytes(content));
@@ -87,7 +87,7 @@ namespace RSAExtensions
             //privateKeyString sample:  <RSAKeyValue><Modulus>...</Modulus><Exponent>AQAB</Exponent><P>...</P><Q>...</Q><DP>...</DP><DQ>...</DQ><InverseQ>...</InverseQ><D>...</D></RSAKeyValue>
             privateKeyFile = File.ReadAllText(privateKeyFile);
 
-            RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
+            using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(privateKeyFile);
 
             byte[] cipherbytes = rsaCryptoServiceProvider.Decrypt(Convert.FromBase64String(content), false);
@@ -99,7 +99,7 @@ namespace RSAExtensions
 
         public static string RSAPrivateKeyStringDecrypt(string privateKeyString, string content)
         {
-            RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
+            using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(privateKeyString);
 
             byte[] cipherbytes = rsaCryptoServiceProvider.Decrypt(Convert.FromBase64String(content), false);
@@ -113,7 +113,7 @@ namespace RSAExtensions
             //publicKeyString sample:  <RSAKeyValue><Modulus>...</Modulus><Exponent>AQAB</Exponent><P/><Q/><DP/><DQ/><InverseQ/><D/></RSAKeyValue>
 
             publicKeyFile = File.ReadAllText(publicKeyFile);
-            RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
+            using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(publicKeyFile);
 
 
@@ -128,7 +128,7 @@ namespace RSAExtensions
             //publicKeyString sample:  <RSAKeyValue><Modulus>...</Modulus><Exponent>AQAB</Exponent><P/><Q/><DP/><DQ/><InverseQ/><D/></RSAKeyValue>
 
 
-            RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
+            using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(publicKeyString);
 
             byte[] cipherbytes = RSAPrivateEncryption.PublicDecryption(rsaCryptoServiceProvider, Convert.FromBase64String(content));
