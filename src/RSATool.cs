@@ -90,8 +90,8 @@ namespace RSAExtensions
             using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(privateKeyFile);
 
-            byte[] cipherbytes = rsaCryptoServiceProvider.Decrypt(Convert.FromBase64String(content), false);
-            string result = Encoding.UTF8.GetString(cipherbytes);
+            byte[] plainbytes = rsaCryptoServiceProvider.Decrypt(Convert.FromBase64String(content), false);
+            string result = Encoding.UTF8.GetString(plainbytes);
 
             return result;
         }
@@ -102,8 +102,8 @@ namespace RSAExtensions
             using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(privateKeyString);
 
-            byte[] cipherbytes = rsaCryptoServiceProvider.Decrypt(Convert.FromBase64String(content), false);
-            string result = Encoding.UTF8.GetString(cipherbytes);
+            byte[] plainbytes = rsaCryptoServiceProvider.Decrypt(Convert.FromBase64String(content), false);
+            string result = Encoding.UTF8.GetString(plainbytes);
 
             return result;
         }
@@ -117,8 +117,8 @@ namespace RSAExtensions
             rsaCryptoServiceProvider.FromXmlString(publicKeyFile);
 
 
-            byte[] cipherbytes = RSAPrivateEncryption.PublicDecryption(rsaCryptoServiceProvider, Convert.FromBase64String(content));
-            string result = Encoding.UTF8.GetString(cipherbytes);
+            byte[] plainbytes = RSAPrivateEncryption.PublicDecryption(rsaCryptoServiceProvider, Convert.FromBase64String(content));
+            string result = Encoding.UTF8.GetString(plainbytes);
 
             return result;
         }
@@ -131,8 +131,8 @@ namespace RSAExtensions
             using RSACryptoServiceProvider rsaCryptoServiceProvider = new RSACryptoServiceProvider();
             rsaCryptoServiceProvider.FromXmlString(publicKeyString);
 
-            byte[] cipherbytes = RSAPrivateEncryption.PublicDecryption(rsaCryptoServiceProvider, Convert.FromBase64String(content));
-            string result = Encoding.UTF8.GetString(cipherbytes);
+            byte[] plainbytes = RSAPrivateEncryption.PublicDecryption(rsaCryptoServiceProvider, Convert.FromBase64String(content));
+            string result = Encoding.UTF8.GetString(plainbytes);
 
             return result;
         }
